@@ -1,0 +1,21 @@
+using LANNOLOR.Welrilio.ProjectLoaderPFS.Base;
+using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface;
+using LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode;
+using LANNOLOR.Welrilio.ProjectNodeData.Interface;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using LANNOLOR.Welrilio.ProjectLoaderPFS.Associate;
+
+namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader
+{
+    internal class ProfilePlotReader : ProjectModuleReaderBase
+    {
+        /// <summary>
+        /// Initial the root node.
+        /// </summary>
+        public override void InitRoot()
+        {
+            ModuleRootNodes.Add(ModuleRootNodeModelType.Both,
+                new ProfilePlotRootNode(null, "ProfilePlot"));
+        }
+    }
+}
