@@ -160,7 +160,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Project
         /// </summary>
         /// <param name="targetHandle">Write/Read Pfs handle</param>
         /// ************************************************
-        protected override void WriteData(nint targetHandle)
+        protected override void WriteData(IntPtr targetHandle)
         {
             try
             {
@@ -199,7 +199,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Project
         /// </summary>
         /// <param name="targetHandle">Write/Read Pfs handle</param>
         /// ************************************************
-        protected override void ReadData(nint targetHandle)
+        protected override void ReadData(IntPtr targetHandle)
         {
             try
             {

@@ -2,8 +2,6 @@ using LANNOLOR.Welrilio.ProjectLoaderPFS.Base;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
-using Microsoft.Practices.CompositeUI.SmartParts;
-using LANNOLOR.Welrilio.ProjectLoaderPFS.Associate;
 
 namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader
 {

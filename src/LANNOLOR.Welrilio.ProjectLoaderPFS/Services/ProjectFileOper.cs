@@ -14,7 +14,7 @@ using LANNOLOR.Welrilio.ProjectNodeData.ProjectCommon;
 using LANNOLOR.LayoutIO;
 using LANNOLOR.LayoutIO.PfsHelp;
 using Microsoft.Practices.CompositeUI;
-using LANNOLOR.Welrilio.ProjectLoaderPFS.Associate;
+using LANNOLOR.Welrilio.ProjectLoaderPFS.Base;
 // ReSharper disable once CheckNamespace
 namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Services
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
+namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotCommon
 {
     /// <summary>
     /// Helper class.

@@ -229,12 +229,13 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                                                        {
                                                            ItemType = "Edge",
                                                            Name = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 1, string.Empty),
-                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, string.Empty),
-                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, true),
-                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, 0),
-                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 5, 0),
-                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 6, 0),
-                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 7, 0)
+                                                           Chainage = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, 0.0),
+                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, string.Empty),
+                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, true),
+                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 5, 0),
+                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 6, 0),
+                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 7, 0),
+                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 8, 0)
                                                        });
                     }
                 }

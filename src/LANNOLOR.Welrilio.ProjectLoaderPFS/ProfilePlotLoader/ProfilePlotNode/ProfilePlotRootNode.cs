@@ -1,11 +1,8 @@
-using LANNOLOR.Welrilio.ProjectLoaderPFS.Associate;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Base;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon;
-using LANNOLOR.Welrilio.ProjectNodeData.ResultPlotCommon;
 using LANNOLOR.LayoutIO.PfsHelp;
-using Microsoft.Practices.CompositeUI.SmartParts;
 
 // ReSharper disable once CheckNamespace
 

@@ -7,7 +7,6 @@ using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using LANNOLOR.MapSuite.UserControls.Symbology.Data.Interface;
 using LANNOLOR.LayoutIO.PfsHelp;
 
-using LANNOLOR.Welrilio.ProjectNodeData.Compose.Proc;
 
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
 

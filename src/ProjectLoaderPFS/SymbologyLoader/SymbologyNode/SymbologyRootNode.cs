@@ -2,7 +2,6 @@ using System;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Base;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
-using LANNOLOR.Welrilio.ProjectNodeData.NodeUtils;
 using LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Constants;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Constants.MapNodes;

@@ -94,6 +94,8 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Base
         protected override void ReadData(IntPtr targetHandle)
         {
             var count = PfsHelpFunctionCommon.PfsReadParam<int>(targetHandle, "sub_count", 1, 1, 0);
+            var data = ProjectData as IListProjectData;
+            if (data != null) data.SubnodeCount = count;
             if(count>0)
             {
                 for (int i = 0; i < count; i++)
