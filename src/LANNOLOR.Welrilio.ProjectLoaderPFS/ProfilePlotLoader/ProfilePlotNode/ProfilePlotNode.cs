@@ -293,13 +293,13 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Title", new object[]
                                                                              {
                                                                                  profilePlotData.AxisX.Title.Font.Name,
-                                                                                 profilePlotData.AxisX.Title.Font.Size,
+                                                                                 profilePlotData.AxisX.Title.Size,
                                                                                  profilePlotData.AxisX.Title.Color.ToArgb()
                                                                              });
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Label", new object[]
                                                                              {
                                                                                  profilePlotData.AxisX.Label.Font.Name,
-                                                                                 profilePlotData.AxisX.Label.Font.Size,
+                                                                                 profilePlotData.AxisX.Label.Size,
                                                                                  profilePlotData.AxisX.Label.Color.ToArgb()
                                                                              });
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Line", new object[]
