@@ -73,9 +73,9 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     #region Feature styles
 
     /// <summary>
-    /// Style of a point feature.
+    /// What every feature style holds.
     /// </summary>
-    public class SymbologyPointFeatureStyle : ISymbologyPointFeatureStyle
+    public abstract class SymbologyFeatureStyle : ISymbologyFeatureStyle
     {
         /// <summary>Gets or sets how the feature is drawn.</summary>
         public FeatureType FeatureType { get; set; }
@@ -88,7 +88,13 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
 
         /// <summary>Gets or sets the transparency.</summary>
         public int Transparency { get; set; }
+    }
 
+    /// <summary>
+    /// Style of a point feature.
+    /// </summary>
+    public class SymbologyPointFeatureStyle : SymbologyFeatureStyle, ISymbologyPointFeatureStyle
+    {
         /// <summary>Gets or sets the point size.</summary>
         public float PointSize { get; set; }
 
@@ -108,20 +114,8 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     /// <summary>
     /// Style of a polyline feature.
     /// </summary>
-    public class SymbologyPolylineFeatureStyle : ISymbologyImagePolylineFeatureStyle
+    public class SymbologyPolylineFeatureStyle : SymbologyFeatureStyle, ISymbologyImagePolylineFeatureStyle
     {
-        /// <summary>Gets or sets how the feature is drawn.</summary>
-        public FeatureType FeatureType { get; set; }
-
-        /// <summary>Gets or sets the fill colour.</summary>
-        public Color FillColor { get; set; }
-
-        /// <summary>Gets or sets the outline colour.</summary>
-        public Color OutlineColor { get; set; }
-
-        /// <summary>Gets or sets the transparency.</summary>
-        public int Transparency { get; set; }
-
         /// <summary>Gets or sets the line's dash style.</summary>
         public LineDashStyle LineStyle { get; set; }
 
@@ -147,20 +141,8 @@ namespace LANNOLOR.Welrilio.ProjectNodeData.SymbologyCommon
     /// <summary>
     /// Style of a polygon feature.
     /// </summary>
-    public class SymbologyPolygonFeatureStyle : ISymbologyPolygonFeatureStyle
+    public class SymbologyPolygonFeatureStyle : SymbologyFeatureStyle, ISymbologyPolygonFeatureStyle
     {
-        /// <summary>Gets or sets how the feature is drawn.</summary>
-        public FeatureType FeatureType { get; set; }
-
-        /// <summary>Gets or sets the fill colour.</summary>
-        public Color FillColor { get; set; }
-
-        /// <summary>Gets or sets the outline colour.</summary>
-        public Color OutlineColor { get; set; }
-
-        /// <summary>Gets or sets the transparency.</summary>
-        public int Transparency { get; set; }
-
         /// <summary>Gets or sets the outline's dash style.</summary>
         public LineDashStyle OutlineStyle { get; set; }
 
