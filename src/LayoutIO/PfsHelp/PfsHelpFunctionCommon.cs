@@ -40,7 +40,6 @@ namespace LANNOLOR.LayoutIO.PfsHelp
 
         #region Fields
         private const string Indent = "   ";
-        private static readonly object _lock = new object();
         private static readonly Dictionary<IntPtr, PfsSection> _handles = new Dictionary<IntPtr, PfsSection>();
         private static long _nextHandle = 0x1000;
         private static readonly CultureInfo _inv = CultureInfo.InvariantCulture;
@@ -141,15 +140,12 @@ namespace LANNOLOR.LayoutIO.PfsHelp
         /// <param name="handle">Any handle of the document</param>
         public static void pfsClose(ref IntPtr handle)
         {
-            lock (_lock)
+            PfsSection section;
+            if (_handles.TryGetValue(handle, out section))
             {
-                PfsSection section;
-                if (_handles.TryGetValue(handle, out section))
+                foreach (IntPtr h in section.Document.Handles)
                 {
-                    foreach (IntPtr h in section.Document.Handles)
-                    {
-                        _handles.Remove(h);
-                    }
+                    _handles.Remove(h);
                 }
             }
             handle = IntPtr.Zero;
@@ -292,10 +288,7 @@ namespace LANNOLOR.LayoutIO.PfsHelp
             PfsDocument doc = new PfsDocument();
             doc.Root = new PfsSection { Document = doc };
             doc.Cursor = doc.Root;
-            lock (_lock)
-            {
-                Register(doc.Root);
-            }
+            Register(doc.Root);
             return doc;
         }
 
@@ -309,10 +302,7 @@ namespace LANNOLOR.LayoutIO.PfsHelp
         private static PfsSection FindSection(IntPtr handle)
         {
             PfsSection section;
-            lock (_lock)
-            {
-                return _handles.TryGetValue(handle, out section) ? section : null;
-            }
+            return _handles.TryGetValue(handle, out section) ? section : null;
         }
 
         private static PfsDocument GetDocument(IntPtr handle)
@@ -332,12 +322,9 @@ namespace LANNOLOR.LayoutIO.PfsHelp
                 PfsSection section = item as PfsSection;
                 if (section != null && section.Name == name && --n == 0)
                 {
-                    lock (_lock)
+                    if (section.Handle == IntPtr.Zero)
                     {
-                        if (section.Handle == IntPtr.Zero)
-                        {
-                            Register(section);
-                        }
+                        Register(section);
                     }
                     return section.Handle;
                 }
@@ -428,39 +415,38 @@ namespace LANNOLOR.LayoutIO.PfsHelp
 
         private static object ConvertValue(string text, Type type, object defaultValue)
         {
-            Type t = Nullable.GetUnderlyingType(type) ?? type;
-            if (t == typeof(string))
+            if (type == typeof(string))
             {
                 return text;
             }
-            if (t == typeof(bool))
+            if (type == typeof(bool))
             {
                 return bool.Parse(text);
             }
-            if (t.IsEnum)
+            if (type.IsEnum)
             {
                 long number;
-                return long.TryParse(text, NumberStyles.Integer, _inv, out number) ? Enum.ToObject(t, number) : Enum.Parse(t, text, true);
+                return long.TryParse(text, NumberStyles.Integer, _inv, out number) ? Enum.ToObject(type, number) : Enum.Parse(type, text, true);
             }
-            if (t == typeof(Color))
+            if (type == typeof(Color))
             {
                 return Color.FromArgb(int.Parse(text, NumberStyles.Integer, _inv));
             }
-            if (t == typeof(Font))
+            if (type == typeof(Font))
             {
                 return text.IndexOf(',') < 0
                     ? new Font(text.Trim(), defaultValue is Font ? ((Font)defaultValue).Size : 8.25f)
                     : TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(text);
             }
-            if (t == typeof(DateTime))
+            if (type == typeof(DateTime))
             {
                 return DateTime.Parse(text, _inv, DateTimeStyles.RoundtripKind);
             }
-            if (t == typeof(Guid))
+            if (type == typeof(Guid))
             {
                 return Guid.Parse(text);
             }
-            return Convert.ChangeType(text, t, _inv);
+            return Convert.ChangeType(text, type, _inv);
         }
 
         private static string Quote(string text)
