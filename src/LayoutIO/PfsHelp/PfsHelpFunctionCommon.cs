@@ -40,6 +40,7 @@ namespace LANNOLOR.LayoutIO.PfsHelp
 
         #region Fields
         private const string Indent = "   ";
+        private static readonly object _lock = new object();
         private static readonly Dictionary<IntPtr, PfsSection> _handles = new Dictionary<IntPtr, PfsSection>();
         private static long _nextHandle = 0x1000;
         private static readonly CultureInfo _inv = CultureInfo.InvariantCulture;
@@ -140,12 +141,15 @@ namespace LANNOLOR.LayoutIO.PfsHelp
         /// <param name="handle">Any handle of the document</param>
         public static void pfsClose(ref IntPtr handle)
         {
-            PfsSection section;
-            if (_handles.TryGetValue(handle, out section))
+            lock (_lock)
             {
-                foreach (IntPtr h in section.Document.Handles)
+                PfsSection section;
+                if (_handles.TryGetValue(handle, out section))
                 {
-                    _handles.Remove(h);
+                    foreach (IntPtr h in section.Document.Handles)
+                    {
+                        _handles.Remove(h);
+                    }
                 }
             }
             handle = IntPtr.Zero;
@@ -288,7 +292,10 @@ namespace LANNOLOR.LayoutIO.PfsHelp
             PfsDocument doc = new PfsDocument();
             doc.Root = new PfsSection { Document = doc };
             doc.Cursor = doc.Root;
-            Register(doc.Root);
+            lock (_lock)
+            {
+                Register(doc.Root);
+            }
             return doc;
         }
 
@@ -302,7 +309,10 @@ namespace LANNOLOR.LayoutIO.PfsHelp
         private static PfsSection FindSection(IntPtr handle)
         {
             PfsSection section;
-            return _handles.TryGetValue(handle, out section) ? section : null;
+            lock (_lock)
+            {
+                return _handles.TryGetValue(handle, out section) ? section : null;
+            }
         }
 
         private static PfsDocument GetDocument(IntPtr handle)
@@ -322,9 +332,12 @@ namespace LANNOLOR.LayoutIO.PfsHelp
                 PfsSection section = item as PfsSection;
                 if (section != null && section.Name == name && --n == 0)
                 {
-                    if (section.Handle == IntPtr.Zero)
+                    lock (_lock)
                     {
-                        Register(section);
+                        if (section.Handle == IntPtr.Zero)
+                        {
+                            Register(section);
+                        }
                     }
                     return section.Handle;
                 }
