@@ -172,7 +172,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Project
                     PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "ServerName", data.ServerName);
                     PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "DBName", data.DBName);
                     PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "UserName", data.UserName);
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Password", data.Password);
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Password", ProtectPassword(data.Password));
                     PfsHelpFunctionCommon.PfsWriteFilename(targetHandle, "DBFilePath", data.DBFilePath);
                     PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Port", data.Port);
                     PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "WaterDistribute", data.WaterDistribute);
@@ -208,7 +208,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Project
                 data.ServerName = PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "ServerName", 1, 1,string.Empty);
                 data.DBName = PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "DBName", 1, 1,string.Empty);
                 data.UserName = PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "UserName", 1, 1,string.Empty);
-                data.Password = PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "Password", 1, 1,string.Empty);
+                data.Password = UnprotectPassword(PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "Password", 1, 1,string.Empty));
                 data.DBFilePath = PfsHelpFunctionCommon.PfsReadFilename(targetHandle, "DBFilePath", 1, 1,string.Empty);
                 data.Port = PfsHelpFunctionCommon.PfsReadParam<int>(targetHandle, "Port", 1, 1, 0);
                 data.WaterDistribute = false;

@@ -27,8 +27,9 @@ namespace ProjectLoaderPFS.Tests
             Assert.True(registration.Attribute.AddOnDemand);
             var service = (IProjectFileOperations)Activator.CreateInstance(registration.Type);
             service.AddModuleLoader(ProjectFileReaderEnum.Setup);
-            ProjectFiles.ReadText(service, "[MIKE_URBAN]\n   ServerName = 'db01'\nEndSect\n");
+            ProjectFiles.ReadText(service, "[MIKE_URBAN]\n   ServerName = 'db01'\n   Password = 'plain'\nEndSect\n");
             Assert.Equal("db01", service.ProjectRootNodeData.ModuleData.ServerName);
+            Assert.Equal("plain", service.ProjectRootNodeData.ModuleData.Password);
         }
 
         [Fact]
@@ -48,6 +49,7 @@ namespace ProjectLoaderPFS.Tests
             oper.LayoutManager.LayoutEntries["MainWindow"] = "0, 0, 1280, 800";
             oper.LayoutManager.LayoutEntries["Docking"] = "map:fill";
 
+            Assert.DoesNotContain("a,b", ProjectFiles.WriteText(oper));
             IProjectFileOperations again = ProjectFiles.SaveAndReopen(oper);
 
             ProjectFiles.AssertSame(oper.ProjectRootNodeData.GlobalOptions, again.ProjectRootNodeData.GlobalOptions);

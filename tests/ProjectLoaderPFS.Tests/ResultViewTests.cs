@@ -22,7 +22,7 @@ namespace ProjectLoaderPFS.Tests
       [file_properties]
          begin_data = '2026-01-01T00:00:00'
          end_data = '2026-01-02T06:30:00'
-         file_path = |results\" + name + @".res1d|
+         file_path = |runs\" + name + @".res1d|
          first_step = 2
          select_id = 'all nodes'
          last_step = 288
@@ -53,7 +53,7 @@ namespace ProjectLoaderPFS.Tests
             var folder = (ProjectResultFolderData)data["ResultsView_1"];
             Assert.Equal(new object[] { "Runs", false, 2 }, new object[] { folder.Name, folder.Valid, folder.SubnodeCount });
             var file = (ProjectResultFileData)data["ResultsView_1_1"];
-            Assert.Equal(@"results\base.res1d", file.FilePath);
+            Assert.Equal(new[] { @"results\base.res1d", @"runs\base.res1d" }, new[] { file.FilePath, file.FileProperties.FilePath });
             Assert.Equal(new DateTime(2026, 1, 2, 6, 30, 0), file.FileProperties.EndDate);
             Assert.Equal(Guid.Parse("0b7c9d11-5e3a-4f2b-8c6d-1a2b3c4d5e6f"), file.FileProperties.SourceId);
             Assert.Equal(new object[] { 2, 288, 300, 1, true, "all nodes" }, new object[] { file.FileProperties.FirstTimeStep,

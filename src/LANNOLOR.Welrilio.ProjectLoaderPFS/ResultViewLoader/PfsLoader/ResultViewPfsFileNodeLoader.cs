@@ -86,7 +86,6 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ResultViewLoader.PfsLoader
             ProjectResultTsFileProperties properties = projData.FileProperties;
             PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "begin_data", properties.BeginDate);
             PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "end_data", properties.EndDate);
-            PfsHelpFunctionCommon.PfsWriteFilename(targetHandle, "file_path", projData.FilePath);
             PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "first_step", properties.FirstTimeStep);
             PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "select_id", properties.HintSelectionID ?? string.Empty);
             PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "last_step", properties.LastTimeStep);

@@ -113,12 +113,6 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SetupLoader.SetupNode
         {
             if (ProjectData == null)
                 ProjectData = new ProjectModuleSelectionData();
-
-            base.ReadData(targetHandle);
-        }
-
-        protected override void WriteData(nint targetHandle)
-        {
             var dataObj = ProjectData as ProjectModuleSelectionData;
             if (dataObj != null)
             {
@@ -128,13 +122,31 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SetupLoader.SetupNode
                 dataObj.DBName = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "DBName", 1, 1, string.Empty);
                 dataObj.UserName = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "UserName", 1, 1,
                     string.Empty);
-                dataObj.Password = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "Password", 1, 1,
-                    string.Empty);
+                dataObj.Password = UnprotectPassword(PfsHelp.PfsHelpFunctionCommon.PfsReadParam<string>(targetHandle, "Password", 1, 1,
+                    string.Empty));
                 dataObj.DBFilePath = PfsHelp.PfsHelpFunctionCommon.PfsReadFilename(targetHandle, "DBFilePath", 1, 1,
                     string.Empty);
                 dataObj.Port = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<int>(targetHandle, "Port", 1, 1, 0);
                 dataObj.WaterDistribute = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<bool>(targetHandle, "WaterDistribute", 1, 1, false);
                 dataObj.CollectionSystem = PfsHelp.PfsHelpFunctionCommon.PfsReadParam<bool>(targetHandle, "CollectionSystem", 1, 1, false);
+            }
+            base.ReadData(targetHandle);
+        }
+
+        protected override void WriteData(nint targetHandle)
+        {
+            var dataObj = ProjectData as ProjectModuleSelectionData;
+            if (dataObj != null)
+            {
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "DBType", dataObj.DBType);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "ServerName", dataObj.ServerName);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "DBName", dataObj.DBName);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "UserName", dataObj.UserName);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Password", ProtectPassword(dataObj.Password));
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteFilename(targetHandle, "DBFilePath", dataObj.DBFilePath);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Port", dataObj.Port);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "WaterDistribute", dataObj.WaterDistribute);
+                PfsHelp.PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "CollectionSystem", dataObj.CollectionSystem);
             }
             base.WriteData(targetHandle);
         }

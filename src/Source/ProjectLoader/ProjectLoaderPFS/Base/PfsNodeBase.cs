@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using LANNOLOR.Welrilio.ProjectLoaderPFS.Interface;
 using LANNOLOR.Welrilio.ProjectNodeData.Interface;
 using LANNOLOR.LayoutIO.PfsHelp;
@@ -215,6 +217,38 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Base
                 node = node.ParentNode;
             }
             return node;
+        }
+
+        /// <summary>
+        /// Protects a password for the current user, so that the pfs file does not hold it in clear text.
+        /// </summary>
+        /// <param name="password">The password to protect.</param>
+        /// <returns>The protected password, Base64 encoded.</returns>
+        protected static string ProtectPassword(string password)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password ?? string.Empty), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// Returns the password that <see cref="ProtectPassword"/> protected.
+        /// A value it did not protect, as in a file saved in clear text, is returned as read.
+        /// </summary>
+        /// <param name="value">The password value read from the pfs file.</param>
+        /// <returns>The password.</returns>
+        protected static string UnprotectPassword(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch (FormatException)
+            {
+                return value;
+            }
+            catch (CryptographicException)
+            {
+                return value;
+            }
         }
 
         /// <summary>
