@@ -19,6 +19,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Base
         private IProjectData _projData;
         private readonly IProjectNode _parentNode;
         private readonly List<IProjectNode> _children = new List<IProjectNode>();
+        private static readonly object _protectLock = new object();
 
         /// <summary>
         /// Creates a new instance of <see cref="PfsNodeBase"/> class.
@@ -226,7 +227,10 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Base
         /// <returns>The protected password, Base64 encoded.</returns>
         protected static string ProtectPassword(string password)
         {
-            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password ?? string.Empty), null, DataProtectionScope.CurrentUser));
+            lock (_protectLock)
+            {
+                return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password ?? string.Empty), null, DataProtectionScope.CurrentUser));
+            }
         }
 
         /// <summary>
@@ -239,7 +243,10 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.Base
         {
             try
             {
-                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+                lock (_protectLock)
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+                }
             }
             catch (FormatException)
             {
