@@ -65,106 +65,106 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                     int count = PfsHelpFunctionCommon.PfsReadParam(section, "Count", 1, 1, 0);
                     for (int i = 1; i <= count; i++)
                     {
-                        string a = "GraphicalStyleA" + i;
-                        SeriesAppearance y = new SeriesAppearance
+                        string keywordA = "GraphicalStyleA" + i;
+                        SeriesAppearance series = new SeriesAppearance
                                                  {
-                                                     GroupName = PfsHelpFunctionCommon.PfsReadParam(section, a, 1, 1, string.Empty),
-                                                     TocSource = PfsHelpFunctionCommon.PfsReadParam(section, a, 1, 2, string.Empty),
-                                                     TocGroupName = PfsHelpFunctionCommon.PfsReadParam(section, a, 1, 3, string.Empty),
-                                                     Title = PfsHelpFunctionCommon.PfsReadParam(section, a, 1, 4, string.Empty),
-                                                     Visible = PfsHelpFunctionCommon.PfsReadParam(section, a, 1, 5, true)
+                                                     GroupName = PfsHelpFunctionCommon.PfsReadParam(section, keywordA, 1, 1, string.Empty),
+                                                     TocSource = PfsHelpFunctionCommon.PfsReadParam(section, keywordA, 1, 2, string.Empty),
+                                                     TocGroupName = PfsHelpFunctionCommon.PfsReadParam(section, keywordA, 1, 3, string.Empty),
+                                                     Title = PfsHelpFunctionCommon.PfsReadParam(section, keywordA, 1, 4, string.Empty),
+                                                     Visible = PfsHelpFunctionCommon.PfsReadParam(section, keywordA, 1, 5, true)
                                                  };
-                        string b = "GraphicalStyleB" + i;
-                        y.SourceIndex = PfsHelpFunctionCommon.PfsReadParam(section, b, 1, 2, int.MinValue);
-                        y.DrawingIndex = PfsHelpFunctionCommon.PfsReadParam(section, b, 1, 3, int.MinValue);
-                        string c = "GraphicalStyleC" + i;
-                        y.Size = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, 1);
-                        y.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, Color.Black));
-                        y.PointStyle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, "Square");
-                        y.Width = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 5, 1);
-                        y.LineColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 6, Color.Black));
-                        y.DashStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 7, "Solid"));
-                        y.ShowMarker = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 8, false);
-                        y.MarkerSize = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 9, 5);
-                        y.MarkerColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 10, Color.Black));
-                        y.MarkerStyle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 11, "Square");
-                        profilePlotData.Series.Add(y);
+                        string keywordB = "GraphicalStyleB" + i;
+                        series.SourceIndex = PfsHelpFunctionCommon.PfsReadParam(section, keywordB, 1, 2, int.MinValue);
+                        series.DrawingIndex = PfsHelpFunctionCommon.PfsReadParam(section, keywordB, 1, 3, int.MinValue);
+                        string keywordC = "GraphicalStyleC" + i;
+                        series.Size = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 2, 1);
+                        series.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 3, Color.Black));
+                        series.PointStyle = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 4, "Square");
+                        series.Width = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 5, 1);
+                        series.LineColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 6, Color.Black));
+                        series.DashStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 7, "Solid"));
+                        series.ShowMarker = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 8, false);
+                        series.MarkerSize = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 9, 5);
+                        series.MarkerColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 10, Color.Black));
+                        series.MarkerStyle = PfsHelpFunctionCommon.PfsReadParam(section, keywordC, 1, 11, "Square");
+                        profilePlotData.Series.Add(series);
                     }
                 }
                 section = PfsHelpFunctionCommon.PfsGetSection(targetHandle, "Axes", 1);
                 if (section != IntPtr.Zero)
                 {
-                    IntPtr section2 = PfsHelpFunctionCommon.PfsGetSection(section, "Common", 1);
-                    if (section2 != IntPtr.Zero)
+                    IntPtr axisSection = PfsHelpFunctionCommon.PfsGetSection(section, "Common", 1);
+                    if (axisSection != IntPtr.Zero)
                     {
-                        profilePlotData.AxisX.Title.Font = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 1, Control.DefaultFont);
-                        profilePlotData.AxisX.Title.Size = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 2, 8f);
-                        profilePlotData.AxisX.Title.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 3, Color.Black));
+                        profilePlotData.AxisX.Title.Font = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 1, Control.DefaultFont);
+                        profilePlotData.AxisX.Title.Size = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 2, 8f);
+                        profilePlotData.AxisX.Title.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 3, Color.Black));
                         profilePlotData.AxisY.Title.Font = profilePlotData.AxisX.Title.Font;
                         profilePlotData.AxisY.Title.Size = profilePlotData.AxisX.Title.Size;
                         profilePlotData.AxisY.Title.Color = profilePlotData.AxisX.Title.Color;
-                        profilePlotData.AxisX.Label.Font = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 1, Control.DefaultFont);
-                        profilePlotData.AxisX.Label.Size = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 2, 8f);
-                        profilePlotData.AxisX.Label.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 3, Color.Black));
+                        profilePlotData.AxisX.Label.Font = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 1, Control.DefaultFont);
+                        profilePlotData.AxisX.Label.Size = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 2, 8f);
+                        profilePlotData.AxisX.Label.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 3, Color.Black));
                         profilePlotData.AxisY.Label.Font = profilePlotData.AxisX.Label.Font;
                         profilePlotData.AxisY.Label.Size = profilePlotData.AxisX.Label.Size;
                         profilePlotData.AxisY.Label.Color = profilePlotData.AxisX.Label.Color;
-                        profilePlotData.AxisX.Width = PfsHelpFunctionCommon.PfsReadParam(section2, "Line", 1, 1, 1);
-                        profilePlotData.AxisX.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section2, "Line", 1, 2, Color.Black));
+                        profilePlotData.AxisX.Width = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Line", 1, 1, 1);
+                        profilePlotData.AxisX.Color = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Line", 1, 2, Color.Black));
                         profilePlotData.AxisY.Width = profilePlotData.AxisX.Width;
                         profilePlotData.AxisY.Color = profilePlotData.AxisX.Color;
                     }
-                    section2 = PfsHelpFunctionCommon.PfsGetSection(section, "PimaryXAxis", 1);
-                    if (section2 != IntPtr.Zero)
+                    axisSection = PfsHelpFunctionCommon.PfsGetSection(section, "PimaryXAxis", 1);
+                    if (axisSection != IntPtr.Zero)
                     {
-                        profilePlotData.AxisX.Title.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 1, false);
-                        profilePlotData.AxisX.Title.Text = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 2, string.Empty);
-                        profilePlotData.AxisX.Unit.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 3, true);
-                        profilePlotData.AxisX.Unit.Text = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 4, "m");
-                        profilePlotData.AxisX.TitleAlignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 5, "Far"));
-                        profilePlotData.AxisX.AutoSpace = PfsHelpFunctionCommon.PfsReadParam(section2, "Scale", 1, 1, true);
-                        profilePlotData.AxisX.SpaceDistance = PfsHelpFunctionCommon.PfsReadParam(section2, "Scale", 1, 2, 1);
-                        profilePlotData.AxisX.Label.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 1, true);
-                        profilePlotData.AxisX.NumericFormat = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 2, "Automatic");
-                        profilePlotData.AxisX.DecimalPlaces = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 3, 1);
-                        profilePlotData.AxisX.TickmarkVisible = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 4, true);
-                        profilePlotData.AxisX.TickmarkLength = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 5, 5);
-                        profilePlotData.AxisX.GridVisible = PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 1, true);
-                        profilePlotData.AxisX.GridColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 2, Color.LightGray));
-                        profilePlotData.AxisX.GridWidth = PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 3, 1);
-                        profilePlotData.AxisX.GridStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 4, "Solid"));
-                        profilePlotData.AxisX.VisualRange.Auto = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 1, true);
-                        profilePlotData.AxisX.VisualRange.PanOutsideRange = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 2, true);
-                        profilePlotData.AxisX.VisualRange.Min = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 3, "NaN"));
-                        profilePlotData.AxisX.VisualRange.Max = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 4, "NaN"));
-                        profilePlotData.AxisX.VisualRange.RatioEnabled = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 5, true);
-                        profilePlotData.AxisX.VisualRange.Ratio = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 6, 1);
+                        profilePlotData.AxisX.Title.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 1, false);
+                        profilePlotData.AxisX.Title.Text = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 2, string.Empty);
+                        profilePlotData.AxisX.Unit.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 3, true);
+                        profilePlotData.AxisX.Unit.Text = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 4, "m");
+                        profilePlotData.AxisX.TitleAlignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 5, "Far"));
+                        profilePlotData.AxisX.AutoSpace = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Scale", 1, 1, true);
+                        profilePlotData.AxisX.SpaceDistance = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Scale", 1, 2, 1);
+                        profilePlotData.AxisX.Label.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 1, true);
+                        profilePlotData.AxisX.NumericFormat = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 2, "Automatic");
+                        profilePlotData.AxisX.DecimalPlaces = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 3, 1);
+                        profilePlotData.AxisX.TickmarkVisible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 4, true);
+                        profilePlotData.AxisX.TickmarkLength = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 5, 5);
+                        profilePlotData.AxisX.GridVisible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 1, true);
+                        profilePlotData.AxisX.GridColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 2, Color.LightGray));
+                        profilePlotData.AxisX.GridWidth = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 3, 1);
+                        profilePlotData.AxisX.GridStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 4, "Solid"));
+                        profilePlotData.AxisX.VisualRange.Auto = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 1, true);
+                        profilePlotData.AxisX.VisualRange.PanOutsideRange = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 2, true);
+                        profilePlotData.AxisX.VisualRange.Min = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 3, "NaN"));
+                        profilePlotData.AxisX.VisualRange.Max = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 4, "NaN"));
+                        profilePlotData.AxisX.VisualRange.RatioEnabled = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 5, true);
+                        profilePlotData.AxisX.VisualRange.Ratio = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 6, 1);
                     }
-                    section2 = PfsHelpFunctionCommon.PfsGetSection(section, "PimaryYAxis", 1);
-                    if (section2 != IntPtr.Zero)
+                    axisSection = PfsHelpFunctionCommon.PfsGetSection(section, "PimaryYAxis", 1);
+                    if (axisSection != IntPtr.Zero)
                     {
-                        profilePlotData.AxisY.Title.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 1, false);
-                        profilePlotData.AxisY.Title.Text = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 2, string.Empty);
-                        profilePlotData.AxisY.Unit.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 3, true);
-                        profilePlotData.AxisY.Unit.Text = PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 4, "m");
-                        profilePlotData.AxisY.TitleAlignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), PfsHelpFunctionCommon.PfsReadParam(section2, "Title", 1, 5, "Far"));
-                        profilePlotData.AxisY.AutoSpace = PfsHelpFunctionCommon.PfsReadParam(section2, "Scale", 1, 1, true);
-                        profilePlotData.AxisY.SpaceDistance = PfsHelpFunctionCommon.PfsReadParam(section2, "Scale", 1, 2, 1);
-                        profilePlotData.AxisY.Label.Visible = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 1, true);
-                        profilePlotData.AxisY.NumericFormat = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 2, "Automatic");
-                        profilePlotData.AxisY.DecimalPlaces = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 3, 1);
-                        profilePlotData.AxisY.TickmarkVisible = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 4, true);
-                        profilePlotData.AxisY.TickmarkLength = PfsHelpFunctionCommon.PfsReadParam(section2, "Label", 1, 5, 5);
-                        profilePlotData.AxisY.GridVisible = PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 1, true);
-                        profilePlotData.AxisY.GridColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 2, Color.LightGray));
-                        profilePlotData.AxisY.GridWidth = PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 3, 1);
-                        profilePlotData.AxisY.GridStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(section2, "Grid", 1, 4, "Solid"));
-                        profilePlotData.AxisY.VisualRange.Auto = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 1, true);
-                        profilePlotData.AxisY.VisualRange.PanOutsideRange = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 2, true);
-                        profilePlotData.AxisY.VisualRange.Min = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 3, "NaN"));
-                        profilePlotData.AxisY.VisualRange.Max = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 4, "NaN"));
-                        profilePlotData.AxisY.VisualRange.RatioEnabled = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 5, true);
-                        profilePlotData.AxisY.VisualRange.Ratio = PfsHelpFunctionCommon.PfsReadParam(section2, "Range", 1, 6, 1);
+                        profilePlotData.AxisY.Title.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 1, false);
+                        profilePlotData.AxisY.Title.Text = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 2, string.Empty);
+                        profilePlotData.AxisY.Unit.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 3, true);
+                        profilePlotData.AxisY.Unit.Text = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 4, "m");
+                        profilePlotData.AxisY.TitleAlignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), PfsHelpFunctionCommon.PfsReadParam(axisSection, "Title", 1, 5, "Far"));
+                        profilePlotData.AxisY.AutoSpace = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Scale", 1, 1, true);
+                        profilePlotData.AxisY.SpaceDistance = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Scale", 1, 2, 1);
+                        profilePlotData.AxisY.Label.Visible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 1, true);
+                        profilePlotData.AxisY.NumericFormat = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 2, "Automatic");
+                        profilePlotData.AxisY.DecimalPlaces = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 3, 1);
+                        profilePlotData.AxisY.TickmarkVisible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 4, true);
+                        profilePlotData.AxisY.TickmarkLength = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Label", 1, 5, 5);
+                        profilePlotData.AxisY.GridVisible = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 1, true);
+                        profilePlotData.AxisY.GridColor = ProfilePlotCommon.Helper.AsKnownColor(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 2, Color.LightGray));
+                        profilePlotData.AxisY.GridWidth = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 3, 1);
+                        profilePlotData.AxisY.GridStyle = (DashStyle)Enum.Parse(typeof(DashStyle), PfsHelpFunctionCommon.PfsReadParam(axisSection, "Grid", 1, 4, "Solid"));
+                        profilePlotData.AxisY.VisualRange.Auto = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 1, true);
+                        profilePlotData.AxisY.VisualRange.PanOutsideRange = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 2, true);
+                        profilePlotData.AxisY.VisualRange.Min = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 3, "NaN"));
+                        profilePlotData.AxisY.VisualRange.Max = _Convert2Double(PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 4, "NaN"));
+                        profilePlotData.AxisY.VisualRange.RatioEnabled = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 5, true);
+                        profilePlotData.AxisY.VisualRange.Ratio = PfsHelpFunctionCommon.PfsReadParam(axisSection, "Range", 1, 6, 1);
                     }
                 }
                 section = PfsHelpFunctionCommon.PfsGetSection(targetHandle, "SeriesXAxisCommon", 1);
@@ -173,13 +173,13 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                     int count = PfsHelpFunctionCommon.PfsReadParam(section, "Count", 1, 1, 0);
                     for (int i = 1; i <= count; i++)
                     {
-                        string c = "SeriesXAxisCommon" + i;
+                        string keyword = "SeriesXAxisCommon" + i;
                         profilePlotData.SeriesXAxisCommon.Add(new SeriesAppearance
                                                                   {
-                                                                      Name = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 1, string.Empty),
-                                                                      Title = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, string.Empty),
-                                                                      IsExtraXAxis = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, false),
-                                                                      ShowXAxisOnTop = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, true),
+                                                                      Name = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 1, string.Empty),
+                                                                      Title = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 2, string.Empty),
+                                                                      IsExtraXAxis = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 3, false),
+                                                                      ShowXAxisOnTop = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 4, true),
                                                                   });
                     }
                 }
@@ -189,12 +189,12 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                     int count = PfsHelpFunctionCommon.PfsReadParam(section, "Count", 1, 1, 0);
                     for (int i = 1; i <= count; i++)
                     {
-                        string c = "SeriesXAxisExtra" + i;
+                        string keyword = "SeriesXAxisExtra" + i;
                         profilePlotData.SeriesXAxisExtra.Add(new SeriesAppearance
                                                                  {
-                                                                     Name = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 1, string.Empty),
-                                                                     Title = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, string.Empty),
-                                                                     IsExtraXAxis = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, false)
+                                                                     Name = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 1, string.Empty),
+                                                                     Title = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 2, string.Empty),
+                                                                     IsExtraXAxis = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 3, false)
                                                                  });
                     }
                 }
@@ -204,17 +204,17 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                     int count = PfsHelpFunctionCommon.PfsReadParam(section, "Count", 1, 1, 0);
                     for (int i = 1; i <= count; i++)
                     {
-                        string c = "NodeLabel" + i;
+                        string keyword = "NodeLabel" + i;
                         profilePlotData.Labels.Add(new LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label
                                                        {
                                                            ItemType = "Node",
-                                                           Name = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 1, string.Empty),
-                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, string.Empty),
-                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, true),
-                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, 0),
-                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 5, 0),
-                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 6, 0),
-                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 7, 0)
+                                                           Name = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 1, string.Empty),
+                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 2, string.Empty),
+                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 3, true),
+                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 4, 0),
+                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 5, 0),
+                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 6, 0),
+                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 7, 0)
                                                        });
                     }
                 }
@@ -224,18 +224,18 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                     int count = PfsHelpFunctionCommon.PfsReadParam(section, "Count", 1, 1, 0);
                     for (int i = 1; i <= count; i++)
                     {
-                        string c = "EdgeLabel" + i;
+                        string keyword = "EdgeLabel" + i;
                         profilePlotData.Labels.Add(new LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label
                                                        {
                                                            ItemType = "Edge",
-                                                           Name = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 1, string.Empty),
-                                                           Chainage = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 2, 0.0),
-                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 3, string.Empty),
-                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 4, true),
-                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 5, 0),
-                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 6, 0),
-                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 7, 0),
-                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, c, 1, 8, 0)
+                                                           Name = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 1, string.Empty),
+                                                           Chainage = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 2, 0.0),
+                                                           Text = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 3, string.Empty),
+                                                           Visible = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 4, true),
+                                                           ZValue = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 5, 0),
+                                                           Angle = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 6, 0),
+                                                           ConnectorAngle = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 7, 0),
+                                                           ConnectorLength = PfsHelpFunctionCommon.PfsReadParam(section, keyword, 1, 8, 0)
                                                        });
                     }
                 }
@@ -280,11 +280,11 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                 PfsHelpFunctionCommon.PfsAddSection(targetHandle, "GraphicalStyle");
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Count", new object[] { profilePlotData.Series.Count });
                 int num = 1;
-                foreach (SeriesAppearance current in profilePlotData.Series)
+                foreach (SeriesAppearance series in profilePlotData.Series)
                 {
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleA" + num, new object[] { current.GroupName, current.TocSource, current.TocGroupName, current.Title, current.Visible });
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleB" + num, new object[] { current.GroupName, current.SourceIndex, current.DrawingIndex });
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleC" + num, new object[] { current.GroupName, current.Size, current.Color.ToArgb(), current.PointStyle, current.Width, current.LineColor.ToArgb(), current.DashStyle.ToString(), current.ShowMarker, current.MarkerSize, current.MarkerColor.ToArgb(), current.MarkerStyle });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleA" + num, new object[] { series.GroupName, series.TocSource, series.TocGroupName, series.Title, series.Visible });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleB" + num, new object[] { series.GroupName, series.SourceIndex, series.DrawingIndex });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "GraphicalStyleC" + num, new object[] { series.GroupName, series.Size, series.Color.ToArgb(), series.PointStyle, series.Width, series.LineColor.ToArgb(), series.DashStyle.ToString(), series.ShowMarker, series.MarkerSize, series.MarkerColor.ToArgb(), series.MarkerStyle });
                     num++;
                 }
                 PfsHelpFunctionCommon.PfsEndSection(targetHandle);
@@ -390,36 +390,36 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ProfilePlotLoader.ProfilePlotNode
                 PfsHelpFunctionCommon.PfsAddSection(targetHandle, "SeriesXAxisCommon");
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Count", new object[] { profilePlotData.SeriesXAxisCommon.Count });
                 num = 1;
-                foreach (SeriesAppearance current2 in profilePlotData.SeriesXAxisCommon)
+                foreach (SeriesAppearance series in profilePlotData.SeriesXAxisCommon)
                 {
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "SeriesXAxisCommon" + num, new object[] { current2.Name, current2.Title, current2.IsExtraXAxis, current2.ShowXAxisOnTop });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "SeriesXAxisCommon" + num, new object[] { series.Name, series.Title, series.IsExtraXAxis, series.ShowXAxisOnTop });
                     num++;
                 }
                 PfsHelpFunctionCommon.PfsEndSection(targetHandle);
                 PfsHelpFunctionCommon.PfsAddSection(targetHandle, "SeriesXAxisExtra");
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Count", new object[] { profilePlotData.SeriesXAxisExtra.Count });
                 num = 1;
-                foreach (SeriesAppearance current3 in profilePlotData.SeriesXAxisExtra)
+                foreach (SeriesAppearance series in profilePlotData.SeriesXAxisExtra)
                 {
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "SeriesXAxisExtra" + num, new object[] { current3.Name, current3.Title, current3.IsExtraXAxis });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "SeriesXAxisExtra" + num, new object[] { series.Name, series.Title, series.IsExtraXAxis });
                     num++;
                 }
                 PfsHelpFunctionCommon.PfsEndSection(targetHandle);
                 PfsHelpFunctionCommon.PfsAddSection(targetHandle, "NodeLabel");
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Count", new object[] { profilePlotData.Labels.Count(l => l.ItemType == "Node" && !String.IsNullOrEmpty(l.Name)) });
                 num = 1;
-                foreach (LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label current4 in profilePlotData.Labels.Where(l => l.ItemType == "Node" && !String.IsNullOrEmpty(l.Name)))
+                foreach (LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label label in profilePlotData.Labels.Where(l => l.ItemType == "Node" && !String.IsNullOrEmpty(l.Name)))
                 {
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "NodeLabel" + num, new object[] { current4.Name, current4.Text, current4.Visible, current4.ZValue, current4.Angle, current4.ConnectorAngle, current4.ConnectorLength });
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "NodeLabel" + num, new object[] { label.Name, label.Text, label.Visible, label.ZValue, label.Angle, label.ConnectorAngle, label.ConnectorLength });
                     num++;
                 }
                 PfsHelpFunctionCommon.PfsEndSection(targetHandle);
                 PfsHelpFunctionCommon.PfsAddSection(targetHandle, "EdgeLabel");
                 PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "Count", new object[] { profilePlotData.Labels.Count(l => l.ItemType == "Edge" && !String.IsNullOrEmpty(l.Name)) });
                 num = 1;
-                foreach (LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label current4 in profilePlotData.Labels.Where(l => l.ItemType == "Edge" && !String.IsNullOrEmpty(l.Name)))
+                foreach (LANNOLOR.Welrilio.ProjectNodeData.ProfilePlotCommon.Label label in profilePlotData.Labels.Where(l => l.ItemType == "Edge" && !String.IsNullOrEmpty(l.Name)))
                 {
-                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "EdgeLabel" + num, new object[] { current4.Name, current4.Chainage, current4.Text, current4.Visible, current4.ZValue, current4.Angle, current4.ConnectorAngle, current4.ConnectorLength});
+                    PfsHelpFunctionCommon.PfsWriteKeyword(targetHandle, "EdgeLabel" + num, new object[] { label.Name, label.Chainage, label.Text, label.Visible, label.ZValue, label.Angle, label.ConnectorAngle, label.ConnectorLength});
                     num++;
                 }
                 PfsHelpFunctionCommon.PfsEndSection(targetHandle);
