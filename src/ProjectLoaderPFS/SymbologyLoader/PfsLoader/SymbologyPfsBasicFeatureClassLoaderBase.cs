@@ -89,9 +89,9 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                         symCategorySetting.Value = PfsHelpFunctionCommon.PfsReadParam<string>(classSetting, "break_value", 1, 1, string.Empty);
                         symCategorySetting.Description = PfsHelpFunctionCommon.PfsReadParam<string>(classSetting, "description", 1, 1, string.Empty);
                         symCategorySetting.IsOthersStyle = PfsHelpFunctionCommon.PfsReadParam<bool>(classSetting, "is_others_style", 1, 1, false);
-                        ISymbologyFeatureStyle ptSymbol = NewFeatureStyle();
-                        ReadFeatureStyle(classSetting, ptSymbol);
-                        symCategorySetting.SymbolFeature = ptSymbol;
+                        ISymbologyFeatureStyle featureStyle = NewFeatureStyle();
+                        ReadFeatureStyle(classSetting, featureStyle);
+                        symCategorySetting.SymbolFeature = featureStyle;
                         projCategories.SpecifiedSymbols.Add(symCategorySetting);
                     }
                 }

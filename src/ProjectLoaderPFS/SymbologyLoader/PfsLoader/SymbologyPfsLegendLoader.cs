@@ -46,16 +46,16 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
           for (int i = 0; i < targetInfo.LegendCount; i++)
           {
             var sectionName = string.Format("legend_{0}", i + 1);
-            var labelHandle = PfsHelpFunctionCommon.PfsGetSection(pfsHandle, sectionName, 1);
-            if (labelHandle != IntPtr.Zero)
+            var legendHandle = PfsHelpFunctionCommon.PfsGetSection(pfsHandle, sectionName, 1);
+            if (legendHandle != IntPtr.Zero)
             {
               Legend legend = new Legend(string.Empty);
-              legend.LegendId = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "legendid", 1, 1, string.Empty);
-              legend.Show = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "show", 1, 1, true);
-              legend.Text = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "text", 1, 1, string.Empty);
-              legend.X = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "x", 1, 1, 0f);
-              legend.Y = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "y", 1, 1, 0f);
-              legend.Font = PfsHelpFunctionCommon.PfsReadParam(labelHandle, "font", 1, 1, new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 4f));
+              legend.LegendId = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "legendid", 1, 1, string.Empty);
+              legend.Show = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "show", 1, 1, true);
+              legend.Text = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "text", 1, 1, string.Empty);
+              legend.X = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "x", 1, 1, 0f);
+              legend.Y = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "y", 1, 1, 0f);
+              legend.Font = PfsHelpFunctionCommon.PfsReadParam(legendHandle, "font", 1, 1, new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 4f));
               targetInfo.Legends.Add(legend);
             }
           }
@@ -73,15 +73,15 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
         PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "legend_count", targetInfo.LegendCount);
         for (int i = 0; i < targetInfo.LegendCount; i++)
         {
-          var customLabel = targetInfo.Legends[i];
+          var legend = targetInfo.Legends[i];
           var sectionName = string.Format("legend_{0}", i + 1);
           PfsHelpFunctionCommon.PfsAddSection(pfsHandle, sectionName);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "legendid", customLabel.LegendId);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "show", customLabel.Show);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "text", customLabel.Text ?? string.Empty);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "x", customLabel.X);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "y", customLabel.Y);
-          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "font", customLabel.Font);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "legendid", legend.LegendId);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "show", legend.Show);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "text", legend.Text ?? string.Empty);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "x", legend.X);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "y", legend.Y);
+          PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "font", legend.Font);
           PfsHelpFunctionCommon.PfsEndSection(pfsHandle);
         }
       }

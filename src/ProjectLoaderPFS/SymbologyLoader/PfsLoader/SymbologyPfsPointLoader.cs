@@ -140,15 +140,15 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                         }
                     }
 
-                    var h = PfsHelpFunctionCommon.PfsGetSection(symbologyFeatureClassDefaultSettingSectionHandle, "color_range", 1);
+                    var colorRangeHandle = PfsHelpFunctionCommon.PfsGetSection(symbologyFeatureClassDefaultSettingSectionHandle, "color_range", 1);
                     pointfeatureClassDefaultSetting.GraduatedColorRamp = new SymbologyGraduatedColorSpecific()
                         {
                             ColorRamp = new ColorRamp()
                             {
-                                FromColor = PfsHelpFunctionCommon.PfsReadParam<Color>(h, "color_from", 1, 1, Color.FromArgb(176, 176, 176)),
-                                ToColor = PfsHelpFunctionCommon.PfsReadParam<Color>(h, "color_to", 1, 1, Color.FromArgb(255, 0, 0)),
+                                FromColor = PfsHelpFunctionCommon.PfsReadParam<Color>(colorRangeHandle, "color_from", 1, 1, Color.FromArgb(176, 176, 176)),
+                                ToColor = PfsHelpFunctionCommon.PfsReadParam<Color>(colorRangeHandle, "color_to", 1, 1, Color.FromArgb(255, 0, 0)),
                             },
-                            Invert = PfsHelpFunctionCommon.PfsReadParam<bool>(h, "invert", 1, 1, false)
+                            Invert = PfsHelpFunctionCommon.PfsReadParam<bool>(colorRangeHandle, "invert", 1, 1, false)
                         };
 
 

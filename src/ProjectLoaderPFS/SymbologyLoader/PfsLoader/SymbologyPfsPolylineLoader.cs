@@ -90,11 +90,11 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
             PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "arrow_postion", style.PositionOfArrow);
             PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "layer_transparency", style.Transparency);
 
-            var imagePointStyle = style as ISymbologyImagePolylineFeatureStyle;
-            if (imagePointStyle != null && imagePointStyle.Bitmap != null)
+            var imagePolylineStyle = style as ISymbologyImagePolylineFeatureStyle;
+            if (imagePolylineStyle != null && imagePolylineStyle.Bitmap != null)
             {
-                PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "symbol_style", imagePointStyle.SymbolStyle);
-                PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "bitmap", imagePointStyle.Bitmap.BitmapName ?? string.Empty);
+                PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "symbol_style", imagePolylineStyle.SymbolStyle);
+                PfsHelpFunctionCommon.PfsWriteKeyword(pfsHandle, "bitmap", imagePolylineStyle.Bitmap.BitmapName ?? string.Empty);
             }
 
             PfsHelpFunctionCommon.PfsEndSection(pfsHandle);
