@@ -31,9 +31,9 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.DefaultValueLoader.DefaultValueNode
                     int nCount = data.Count;
                     for (int i = 0; i < nCount; i++)
                     {
-                        DefaultValueTableNode fieldNode = new DefaultValueTableNode(this);
-                        AddSubNode(fieldNode);
-                        fieldNode.Read(subHandle);
+                        DefaultValueTableNode tableNode = new DefaultValueTableNode(this);
+                        AddSubNode(tableNode);
+                        tableNode.Read(subHandle);
                     }
                 }
             }

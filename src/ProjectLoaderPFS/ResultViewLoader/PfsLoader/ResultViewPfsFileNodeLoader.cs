@@ -51,23 +51,23 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.ResultViewLoader.PfsLoader
             properties.FilePath = PfsHelpFunctionCommon.PfsReadFilename(filePropertyHandle, "file_path", 1, 1,
             string.Empty);
 
-            string keyword = PfsHelpFunctionCommon.PfsReadParam(filePropertyHandle, "data_type_contained", 1, 1, "");
-            if (!string.IsNullOrEmpty(keyword))
+            string dataTypesContained = PfsHelpFunctionCommon.PfsReadParam(filePropertyHandle, "data_type_contained", 1, 1, "");
+            if (!string.IsNullOrEmpty(dataTypesContained))
             {
                MatchCollection matches =
-               Regex.Matches(keyword,
+               Regex.Matches(dataTypesContained,
                @"\((?>[^()]+|\((?<DEPTH>)|\)(?<-DEPTH>))*(?(DEPTH)(?!))\)",
                RegexOptions.IgnoreCase);
 
                foreach (Match match in matches)
                {
                   string value = match.Value;
-                  string t1 = value.TrimEnd(new[] {')'});
-                  string t2 = t1.TrimStart(new[] {'('});
-                  string[] t3 = t2.Split(new[] {','});
-                  if (t3.Length == 2)
+                  string withoutClose = value.TrimEnd(new[] {')'});
+                  string pairText = withoutClose.TrimStart(new[] {'('});
+                  string[] pair = pairText.Split(new[] {','});
+                  if (pair.Length == 2)
                   {
-                     properties.DataTypesContained.Add(t3[0], Convert.ToBoolean(t3[1]));
+                     properties.DataTypesContained.Add(pair[0], Convert.ToBoolean(pair[1]));
                   }
                   else
                   {
