@@ -155,13 +155,13 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                                 "draw_arrow", 1, 1, true);
 
                             polylineSymbology.PositionOfArrow = (PositionOfArrow)PfsHelpFunctionCommon.PfsReadParam<int>
-                                (targetSymbologyPolylineHandle, "arrow_postion", 1, 1, 1);
+                                (targetSymbologyPolylineHandle, "arrow_postion", 1, 1, (int)PositionOfArrow.End);
 
                             polylineSymbology.Transparency = PfsHelpFunctionCommon.PfsReadParam<int>(targetSymbologyPolylineHandle,
                                 "layer_transparency", 1, 1, 0);
 
                             polylineSymbology.FeatureType = (FeatureType)PfsHelpFunctionCommon.PfsReadParam<int>(targetSymbologyPolylineHandle,
-                                "feature_type", 1, 1, 2);
+                                "feature_type", 1, 1, (int)FeatureType.Polyline);
                         }
                     }
 
@@ -175,7 +175,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                         if (polygonSymbology != null)
                         {
                             polygonSymbology.FeatureType = (FeatureType)PfsHelpFunctionCommon.PfsReadParam<int>(targetSymbologyPolygonHandle,
-                                "feature_type", 1, 1, 3);
+                                "feature_type", 1, 1, (int)FeatureType.Polygon);
 
                             polygonSymbology.FillColor = PfsHelpFunctionCommon.PfsReadParam<System.Drawing.Color>(targetSymbologyPolygonHandle,
                                 "fill_color", 1, 1, System.Drawing.Color.White);

@@ -82,7 +82,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                 var polystyle = featureStyle as ISymbologyPolygonFeatureStyle;
                 if (polystyle != null)
                 {
-                    polystyle.FeatureType = (FeatureType)PfsHelpFunctionCommon.PfsReadParam<int>(symbologyStyle, "feature_type", 1, 1, 3);
+                    polystyle.FeatureType = (FeatureType)PfsHelpFunctionCommon.PfsReadParam<int>(symbologyStyle, "feature_type", 1, 1, (int)FeatureType.Polygon);
                     polystyle.FillColor = PfsHelpFunctionCommon.PfsReadParam<Color>(symbologyStyle, "fill_color", 1, 1, Color.White);
                     polystyle.OutlineColor = PfsHelpFunctionCommon.PfsReadParam<Color>(symbologyStyle, "outline_color", 1, 1, Color.Black);
                     polystyle.OutlineStyle = (ThinkGeo.MapSuite.Core.LineDashStyle)PfsHelpFunctionCommon.PfsReadParam<int>(symbologyStyle, "outline_style", 1, 1, 0);

@@ -59,7 +59,7 @@ namespace LANNOLOR.Welrilio.ProjectLoaderPFS.SymbologyLoader.PfsLoader
                     polylineStyle.LineStyle = (LineDashStyle)PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "line_style", 1, 1, 0);
                     polylineStyle.LineThickness = PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "line_thickness", 1, 1, 1f);
                     polylineStyle.DrawDirectionArrow = PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "draw_arrow", 1, 1, true);
-                    polylineStyle.PositionOfArrow = (PositionOfArrow)PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "arrow_postion", 1, 1, 1);
+                    polylineStyle.PositionOfArrow = (PositionOfArrow)PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "arrow_postion", 1, 1, (int)PositionOfArrow.End);
                     polylineStyle.Transparency = PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "layer_transparency", 1, 1, 0);
                     polylineStyle.FeatureType = (FeatureType)PfsHelpFunctionCommon.PfsReadParam(sectionHandle, "feature_type", 1, 1, (int)FeatureType.ColorFilter);
                 }
